@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class AccessIAP : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public void OpenIAP()
+    {
+        IAP.Instance.BuyNonConsumable();
+
+    }
+}

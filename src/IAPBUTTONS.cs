@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class IAPBUTTONS : MonoBehaviour
+{
+   public void Disable()
+    {
+        Purchaser.Instance.NOADS();
+    }
+}

@@ -14,6 +14,7 @@ public class DontDestroy : MonoBehaviour
         DontDestroyOnLoad(this.gameObject);
         Scene potato = SceneManager.GetActiveScene();
         sceneName = potato.name;
+        StartCoroutine(Volume());
     }
 
     // Update is called once per frame

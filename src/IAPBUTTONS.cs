@@ -4,6 +4,6 @@ public class IAPBUTTONS : MonoBehaviour
 {
    public void Disable()
     {
-        Purchaser.Instance.NOADS();
+        IAP.Instance.BuyNonConsumable();
     }
 }

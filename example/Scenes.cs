@@ -122,7 +122,7 @@ public static class Scenes
         var moving = Platform("Moving");
         var updown = Box("Enemy", -1, 0, moving.transform, 0.4f, 0.4f);
         var mover = updown.AddComponent<Moveupdown1>();
-        mover.speed = 1;
+        mover.speed = 0.5f;
         mover.time = 1;
         var g16 = moving.AddComponent<OnEnableG16>();
         g16.a1 = updown;

@@ -398,22 +398,26 @@ public class GameTests
         PlayerPrefs.SetInt("ADS", ads);
     }));
 
+    // The draw is random: many runs, so that an ad before the fourth end or after the sixth shows up.
     [Fact]
     public void J12_VideoEveryFourToSixEnds()
     {
-        int ends = 1;
-        for (var said = End(0, 0, 0); ends < 7 && !said.Contains("Ad shown: video"); ends++)
+        for (int run = 0; run < 40; run++)
         {
-            Assert.DoesNotContain("Ad shown", said);
-            said = Output(() =>
+            int ends = 1;
+            for (var said = End(0, 0, 0); ends < 7 && !said.Contains("Ad shown: video"); ends++)
             {
-                SceneManager.LoadScene("Engame");
-                Frames(1);
-            });
+                Assert.DoesNotContain("Ad shown", said);
+                said = Output(() =>
+                {
+                    SceneManager.LoadScene("Engame");
+                    Frames(1);
+                });
+            }
+            Assert.InRange(ends, 4, 6);
+            Assert.Equal(1, PlayerPrefs.GetInt("Adsshown"));
+            Assert.Equal(0, PlayerPrefs.GetInt("Adstime"));
         }
-        Assert.InRange(ends, 4, 6);
-        Assert.Equal(1, PlayerPrefs.GetInt("Adsshown"));
-        Assert.Equal(0, PlayerPrefs.GetInt("Adstime"));
     }
 
     [Fact]

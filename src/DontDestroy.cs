@@ -12,16 +12,14 @@ public class DontDestroy : MonoBehaviour
     void Start()
     {
         DontDestroyOnLoad(this.gameObject);
-        Scene potato = SceneManager.GetActiveScene();
-        sceneName = potato.name;
+        sceneName = SceneManager.GetActiveScene().name;
         StartCoroutine(Volume());
     }
 
     // Update is called once per frame
     void FixedUpdate()
     {
-        Scene potato = SceneManager.GetActiveScene();
-        sceneName = potato.name;
+        sceneName = SceneManager.GetActiveScene().name;
 
     }
 
